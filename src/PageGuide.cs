@@ -96,9 +96,9 @@ public class PageGuide : MonoBehaviour
 
     public void Clear()
     {
-        // Resetting the map without clearing _LastPoint means a later Focus may call SetFocus on a
-        // destroyed dot.
+        // _LastPoint is cleared with the map, so a later Focus does not call SetFocus on a destroyed dot.
         guidePoints = new Dictionary<ScrollViewItem, PageGuidePoint>();
+        _LastPoint = null;
         NGUITools.DestroyChildren(spPa);
     }
 }

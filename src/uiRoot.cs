@@ -60,7 +60,7 @@ public class uiRoot : MonoBehaviour
                     thisUIRoot.fitWidth = false;
                 }
 
-                Camera.main.GetComponent<Camera>().orthographicSize = Constance.getScreenHeight() / 2.0f;
+                Camera.main.GetComponent<Camera>().orthographicSize = uiTools.getScreenHeight() / 2.0f;
             }
             else
             {
@@ -91,7 +91,7 @@ public class uiRoot : MonoBehaviour
                     thisUIRoot.fitHeight = true;
                     thisUIRoot.fitWidth = false;
 
-                    Camera.main.GetComponent<Camera>().orthographicSize = Constance.getScreenHeight() / 2.0f;
+                    Camera.main.GetComponent<Camera>().orthographicSize = uiTools.getScreenHeight() / 2.0f;
                 }
             }
             //编辑器模式下会出现修改保存后根节点scale变样情况，强制设置

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ScrollViewItem : MonoBehaviour
+{
+    public int ItemId;
+}
