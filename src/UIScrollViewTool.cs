@@ -59,6 +59,7 @@ public class UIScrollViewTool : MonoBehaviour
         foreach (int id in ids)
         {
             GameObject go = Instantiate(_item, _grid.transform);
+            go.name = id.ToString();
             go.SetActive(true);
             mClones.Add(go);
             ScrollViewItem item = go.GetComponent<ScrollViewItem>();
