@@ -405,7 +405,7 @@ public class uiTools
     public static float getScreenHeight()
     {
         // Requires uiRoot.root to be set by its Awake first.
-        return Mathf.Ceil(uiRoot.root.GetComponent<UIRoot>().activeHeight / 4) * 4.0f;
+        return Mathf.Ceil(uiRoot.root.GetComponent<UIRoot>().activeHeight / 4f) * 4.0f;
     }
 
     static void nc()

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -7,11 +8,12 @@ using Xunit;
 // Starts the game from its main layout through the host, as stubs/Player does.
 static class Game
 {
-    public static void Start(int width = 640, int height = 1136, string prefs = null)
+    public static string Prefs;
+
+    public static void Start(int width = 640, int height = 1136, bool keepPrefs = false)
     {
-        prefs = prefs ?? Path.GetTempFileName();
-        if (prefs != null && new FileInfo(prefs).Length == 0) File.Delete(prefs);
-        Host.Start(width, height, prefs);
+        if (!keepPrefs || Prefs == null) Prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".prefs");
+        Host.Start(width, height, Prefs);
         Host.LoadMain();
         Host.Wait(1);
     }
@@ -22,9 +24,14 @@ static class Game
         Host.Wait(wait);
     }
 
-    public static T Window<T>() where T : Component
+    public static string Text(string name)
     {
-        return Object.FindObjectOfType<T>();
+        return Host.Find(name).GetComponent<UILabel>().text;
+    }
+
+    public static T Window<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectOfType<T>();
     }
 
     public static void ClearLevels(int first, int last)
