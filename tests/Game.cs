@@ -24,6 +24,11 @@ static class Game
         Host.Wait(wait);
     }
 
+    public static AudioSource Music
+    {
+        get { return Host.Find("soundManager").GetComponent<AudioSource>(); }
+    }
+
     public static string Text(string name)
     {
         return Host.Find(name).GetComponent<UILabel>().text;

@@ -10,7 +10,6 @@ public class MenuTests
     static int Now => (int)Constance.GetCurrentTime();
     static bool Shown(string name) => Host.Find(name) != null;
     static int Logged(string text) => Host.Log.Count(l => l.Contains(text));
-    static AudioSource Music => Host.Find("soundManager").GetComponent<AudioSource>();
 
     static void ExpireGift()
     {
@@ -139,19 +138,19 @@ public class MenuTests
     public void Settings_SwitchesKeptAcrossStartsAndButtonsWork()
     {
         Game.Start();
-        Assert.True(Music.isPlaying);
+        Assert.True(Game.Music.isPlaying);
         Game.Tap("btnMenu");
         Assert.True(Shown("spMusicOn"));
         Game.Tap("btnMusic");
         Game.Tap("btnSound");
-        Assert.False(Music.isPlaying);
+        Assert.False(Game.Music.isPlaying);
         Game.Start(keepPrefs: true);
-        Assert.False(Music.isPlaying);
+        Assert.False(Game.Music.isPlaying);
         Game.Tap("btnMenu");
         Assert.True(Shown("spMusicOff") && Shown("spSoundOff"));
         Assert.False(Shown("spMusicOn") || Shown("spSoundOn"));
         Game.Tap("btnMusic");
-        Assert.True(Music.isPlaying && Shown("spMusicOn"));
+        Assert.True(Game.Music.isPlaying && Shown("spMusicOn"));
         Game.Tap("btnComment");
         Game.Tap("btnMoregame");
         Assert.Equal(1, Logged("launchMarket"));

@@ -112,7 +112,7 @@ public class PlayTests
     {
         OpenLevel1();
         Game.Tap("_grid/4", 1);
-        AudioSource music = Object.FindObjectOfType<AudioSource>();
+        AudioSource music = Game.Music;
         Assert.Equal(0.5f, music.volume);
         Game.Tap("btnGoon", 1);
         Assert.Equal((2, 1f), (GameMainWindow.lastLevelNum, music.volume));

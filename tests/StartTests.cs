@@ -5,7 +5,6 @@ using Xunit;
 
 public class StartTests
 {
-    static AudioSource Music() { return Host.Find("soundManager").GetComponent<AudioSource>(); }
     static BackGroundManager Bg() { return BackGroundManager.Instance; }
     static GameObject Part(int world, string name) { return ControllerTable.GetObject(Game.Window<SceneSelectWindow>().scenes[world - 1], name); }
 
@@ -20,8 +19,8 @@ public class StartTests
     {
         Assert.Equal(id, Game.Window<SceneSelectWindow>().scrollview.currentCenterItem().ItemId);
         Assert.Equal(name, Game.Text("labelScene"));
-        Assert.Equal(name, Music().clip.name);
-        Assert.True(Music().isPlaying);
+        Assert.Equal(name, Game.Music.clip.name);
+        Assert.True(Game.Music.isPlaying);
         Assert.Equal(GameConstance.sceneBackgroundLabelColors[id], Bg().labelNum1.color);
         Assert.True(Host.Find("frontTexs/front" + id).activeSelf);
         Assert.Same(Bg().backmats[id - 1], Bg().backPoly.material);

@@ -27,7 +27,6 @@ namespace UnityEngine
             Screen.width = width;
             Screen.height = height;
             Time.time = 0;
-            Time.frameCount = 0;
             QuitRequested = false;
             Log.Clear();
             Errors.Clear();
@@ -53,7 +52,6 @@ namespace UnityEngine
         {
             Time.deltaTime = FrameTime;
             Time.time += FrameTime;
-            Time.frameCount++;
             for (int pass = 0; pass < 10; pass++)
             {
                 List<Behaviour> toStart = Live().Where(b => b.awoken && !b.started && b.enabledValue).ToList();

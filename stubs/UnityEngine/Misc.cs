@@ -1,7 +1,6 @@
 // Stand-in for Unity's rendering, audio, input, prefs and logging: plain objects that record what they are asked.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -84,13 +83,9 @@ namespace UnityEngine
         static void Set(string key, string value) { values[key] = value; Save(); }
 
         public static int GetInt(string key, int defaultValue = 0) { string v = Get(key); return v == null ? defaultValue : int.Parse(v); }
-        public static float GetFloat(string key, float defaultValue = 0) { string v = Get(key); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
         public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void Save()
         {
             if (path != null) File.WriteAllLines(path, values.Select(p => p.Key + "\t" + p.Value));
@@ -104,7 +99,6 @@ namespace UnityEngine
             Host.Log.Add("" + message);
             Console.WriteLine(message);
         }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
     }
 
