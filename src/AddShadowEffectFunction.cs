@@ -20,7 +20,8 @@ public class AddShadowEffectFunction : MonoBehaviour {
 	[ContextMenu("Set")]
 	public void Set() {
 		if (shadow != null) {
-			Destroy(shadow);
+			// Removed at once, so the copy below does not clone the old shadow (also in edit mode).
+			DestroyImmediate(shadow);
 		}
 		
 		if (shadowEffect) {

@@ -47,7 +47,8 @@ public class PresentModel : MonoBehaviour
         }
 
         uiTools.ResetAndUpdateAnchorsInChildren( this.gameObject);
-        spShow.SetActive(false);
+        // A popup still up from before a close stays up, in step with isShow.
+        spShow.SetActive(isShow);
         SetShow();
         SetPresent();
     }
@@ -183,6 +184,12 @@ public class PresentModel : MonoBehaviour
 
                          int nextPreserntTime = CodePlayerPrefs.GetInt("NextPreserntTime", 0);
                          int nextPreserntTimeIndex = CodePlayerPrefs.GetInt("NextPreserntTimeIndex", -1);
+                         if ((int)Constance.GetCurrentTime() < nextPreserntTime)
+                         {
+                             // Already claimed through the gift button: the wait dialog, as in ClickPresent.
+                             PresentWindow.Show(false);
+                             return;
+                         }
 
                          // Same index advance and time scheduling as ClickPresent; the two must
                          // stay in step.

@@ -53,11 +53,22 @@ public class MenuTests
         Assert.Equal(1, Pref("NextPreserntTimeIndex"));
         Assert.InRange(Pref("NextPreserntTime") - Now, 598, 600);
         Game.Tap("btnOk");
+        Game.Tap("spTouch", 1.5f);
+        Assert.Equal(40, Coins);
+        Assert.True(Shown("PresentWindow(Clone)/spWait"));
+        Game.Tap("btnWaitOk");
         CodePlayerPrefs.SetInt("NextPreserntTimeIndex", 3);
         ExpireGift();
         Game.Tap("btnPresent");
         Assert.Equal(0, Pref("NextPreserntTimeIndex"));
         Assert.InRange(Pref("NextPreserntTime") - Now, 298, 300);
+        ExpireGift();
+        Host.Wait(1.1f);
+        PresentModel model = Game.Window<SceneSelectWindow>().modelPresent;
+        model.OnClose();
+        model.OnShow();
+        Host.Wait(1.1f);
+        Assert.True(Shown("modelPresent/spShow"));
         Assert.Empty(Host.Errors);
     }
 

@@ -181,6 +181,7 @@ public class PieceTests
             (shadow.localPosition, s.depth, s.atlas.name, shadow.GetComponent<AddShadowEffectFunction>().enabled));
         Assert.All(shadow.GetComponentsInChildren<UISprite>(), x => Assert.Equal(c, x.color));
         Assert.Single(sprite.Cast<Transform>(), t => t.name == "sprite(Clone)");
+        Assert.Null(shadow.Find("sprite(Clone)"));
     }
 
     [Fact]
@@ -194,6 +195,9 @@ public class PieceTests
         Host.Release("0/pos1/item(Clone)");
         Host.Wait(0.5f);
         Game.Tap("0/pos1/item(Clone)", 1);
+        Shadow("_grid/4/spriteXie/sprite", new Color(0.5f, 0.5f, 0.5f));
+        Host.Find("_grid/4/spriteXie/sprite").GetComponent<AddShadowEffectFunction>().Set();
+        Host.Wait(0.1f);
         Shadow("_grid/4/spriteXie/sprite", new Color(0.5f, 0.5f, 0.5f));
         Assert.Empty(Host.Errors);
     }
