@@ -27,7 +27,7 @@ public class AddShadowEffectFunction : MonoBehaviour {
 		if (shadowEffect) {
 			// The copy is parented under this object, so effectDistance is an offset from it;
 			// disabling the copy's own component keeps it from spawning shadows of its own.
-			shadow = GameObject.Instantiate(this.gameObject, this.transform) as GameObject;
+			shadow = GameObject.Instantiate(this.gameObject, this.transform);
 			shadow.GetComponent<AddShadowEffectFunction>().enabled = false;
 			shadow.transform.localPosition = effectDistance;
 			shadow.transform.localRotation = Quaternion.Euler(Vector3.zero);

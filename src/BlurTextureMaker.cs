@@ -51,12 +51,11 @@ public class BlurTextureMaker : MonoBehaviour {
             return;
         }
 
-        int widht;
-        widht = (int)(NGUITools.screenSize.x / 1);
-        int h = (int)(NGUITools.screenSize.y / 1);
+        int width = (int)NGUITools.screenSize.x;
+        int h = (int)NGUITools.screenSize.y;
         // Kept for the object's lifetime and released in OnDestroy. Its size is fixed at Start, so
         // every later Generate writes into the same texture.
-        mRT = RenderTexture.GetTemporary(widht, h, 0, RenderTextureFormat.Default);
+        mRT = RenderTexture.GetTemporary(width, h, 0, RenderTextureFormat.Default);
         mTexture.mainTexture = Generate();
         // The snapshot is taken once and then hidden; Get re-renders it and shows it.
         gameObject.SetActive(false);
@@ -99,8 +98,8 @@ public class BlurTextureMaker : MonoBehaviour {
 
     private void RenderImage (RenderTexture source, RenderTexture destination) {
         //Stage2   小图处理，速度快
-        int rtW = source.width/(int)4;
-        int rtH = source.height/(int)4;
+        int rtW = source.width/4;
+        int rtH = source.height/4;
         var buffer = RenderTexture.GetTemporary(rtW, rtH, 0);
         // Copy source to the 4x4 smaller texture.
         DownSample4x (source, buffer);
@@ -121,10 +120,9 @@ public class BlurTextureMaker : MonoBehaviour {
 
     public RenderTexture Generate()
     {
-        int widht;
-        widht = (int)(NGUITools.screenSize.x / 1);
-        int h = (int)(NGUITools.screenSize.y / 1);
-        RenderTexture tmpRT = RenderTexture.GetTemporary(widht, h, 0, RenderTextureFormat.Default);
+        int width = (int)NGUITools.screenSize.x;
+        int h = (int)NGUITools.screenSize.y;
+        RenderTexture tmpRT = RenderTexture.GetTemporary(width, h, 0, RenderTextureFormat.Default);
 
         camera.targetTexture = tmpRT;
         camera.Render();
@@ -140,7 +138,7 @@ public class BlurTextureMaker : MonoBehaviour {
     [ContextMenu("Sample")]
     public void Sample()
     {
-        UITexture ut = GetComponent<UITexture>() as UITexture;
+        UITexture ut = GetComponent<UITexture>();
         ut.mainTexture = Generate();
     }
 

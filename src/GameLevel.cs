@@ -19,8 +19,8 @@ public class GameLevel
     public void ReadLevelData()
     {
         // fileId must be set before loading; the asset is read from Resources/levels.
-        Object o = Resources.Load<TextAsset>("levels/"+this.fileId);
-        var strTxt = StringTools.StringFromBytes(((TextAsset)o).bytes);
+        TextAsset asset = Resources.Load<TextAsset>("levels/"+this.fileId);
+        var strTxt = StringTools.StringFromBytes(asset.bytes);
         var str = NativeUtil.decodeString(strTxt);
         JSONObject data = new JSONObject(str);
 

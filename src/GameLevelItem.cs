@@ -7,7 +7,7 @@ public class GameLevelItem
     public int mX, mY;
     public List<int> mDirections = new List<int>();
     public bool mEnable;
-    public int mColor = 10;
+    public int mColor = GameItem.reverseColor1;
 
     public GameLevelItem()
     {

@@ -130,7 +130,7 @@ public class LevelSelectWindow : UIWindow
         int levelEnd = (int)(GameConstance.sceneLevels[sceneId].y);
         // Page count rounds up: a scene spanning levels 1..30 gives ceil(30/12) = 3 pages, the
         // last holding 6.
-        int pages = (int)Mathf.Ceil((float)(levelEnd - levelStart + 1) / (float)levelsPerPage);
+        int pages = (int)Mathf.Ceil((float)(levelEnd - levelStart + 1) / levelsPerPage);
 
         List<int> linf = new List<int>();
         for (int i = 0; i < pages; i++)

@@ -70,8 +70,6 @@ public class PresentModel : MonoBehaviour
         {
             return;
         }
-        int nextPreserntTime = CodePlayerPrefs.GetInt("NextPreserntTime", 0);
-        int currentTime =(int)Constance.GetCurrentTime();
         // Ticks every second to refresh the countdown and detect expiry.
         presentInvokeId = AppMain.AddInvokeFuncRepeat(1f, () =>
         {

@@ -75,7 +75,7 @@ public class PresentWindow : UIWindow
         spOk.SetActive(isok);
         spWait.SetActive(!isok);
 
-        SDKUtilsWrap.SdkLogEvent("present_get", new System.Collections.Generic.Dictionary<string, string>());
+        SDKUtilsWrap.SdkLogEvent("present_get", new Dictionary<string, string>());
 
         BackKeyManager.registerBackEvent(() =>
         {

@@ -33,7 +33,7 @@ public class Logs
 
     public static void Info(params object[] msgs)
     {
-        if ((int)m_Level > (int)Level.Info)
+        if (m_Level > Level.Info)
             return;
         var sb = new StringBuilder();
         for (int i = 0; i < msgs.Length; ++i)
@@ -50,7 +50,7 @@ public class Logs
 	{
 		// Messages below m_Level are dropped; the default Log hides Info but passes Log, Warning
 		// and Error.
-		if ((int)m_Level > (int)Level.Log)
+		if (m_Level > Level.Log)
 			return;
 		var sb = new StringBuilder();
 		for (int i=0; i<msgs.Length; ++i)
@@ -65,7 +65,7 @@ public class Logs
 
 	public static void  Warning(params object[] msgs)
 	{
-		if ((int)m_Level > (int)Level.Warning)
+		if (m_Level > Level.Warning)
 			return;
 		var sb = new StringBuilder();
 		for (int i=0; i<msgs.Length; ++i)
@@ -81,7 +81,7 @@ public class Logs
 	public static void  Error(params object[] msgs)
 	{
 		// Error is the highest level, so errors are filtered only if m_Level is set above Error.
-		if ((int)m_Level > (int)Level.Error)
+		if (m_Level > Level.Error)
 			return;
 		var sb = new StringBuilder();
 		for (int i=0; i<msgs.Length; ++i)

@@ -60,7 +60,7 @@ public class uiRoot : MonoBehaviour
                     thisUIRoot.fitWidth = false;
                 }
 
-                Camera.main.GetComponent<Camera>().orthographicSize = uiTools.getScreenHeight() / 2.0f;
+                Camera.main.orthographicSize = uiTools.getScreenHeight() / 2.0f;
             }
             else
             {
@@ -81,7 +81,7 @@ public class uiRoot : MonoBehaviour
                     thisUIRoot.fitHeight = false;
                     thisUIRoot.fitWidth = true;
 
-                    Camera.main.GetComponent<Camera>().orthographicSize = (640.0f / nowaspect) / 2.0f;
+                    Camera.main.orthographicSize = (640.0f / nowaspect) / 2.0f;
                 }
                 else
                 {
@@ -91,11 +91,11 @@ public class uiRoot : MonoBehaviour
                     thisUIRoot.fitHeight = true;
                     thisUIRoot.fitWidth = false;
 
-                    Camera.main.GetComponent<Camera>().orthographicSize = uiTools.getScreenHeight() / 2.0f;
+                    Camera.main.orthographicSize = uiTools.getScreenHeight() / 2.0f;
                 }
             }
             //编辑器模式下会出现修改保存后根节点scale变样情况，强制设置
-            transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            transform.localScale = Vector3.one;
         }
     }
 
@@ -211,10 +211,10 @@ public class uiRoot : MonoBehaviour
     {
         // The prefab must sit under Resources/UI and carry a T component on its root.
         GameObject go = (GameObject)Resources.Load("UI/" + prefabName);
-        GameObject uiobj = UnityEngine.Object.Instantiate(go, this.transform) as GameObject;
+        GameObject uiobj = UnityEngine.Object.Instantiate(go, this.transform);
         T ret = uiobj.GetComponent<T>();
         ret.wndName = prefabName;
-        uiobj.transform.localPosition = new Vector3(0,0,0);
+        uiobj.transform.localPosition = Vector3.zero;
         return ret;
     }
 

@@ -396,7 +396,7 @@ public class uiTools
 
     public static float getScreenWidth()
     {
-        float fRatio = (float)Screen.width / (float)Screen.height;
+        float fRatio = (float)Screen.width / Screen.height;
         // Width derived from height and screen ratio, rounded up to a multiple of 4. With a height
         // of 640 and a 1136x640 screen, 640 × 1.775 = 1136.
         return Mathf.Ceil(getScreenHeight() * fRatio / 4.0f) * 4.0f;
