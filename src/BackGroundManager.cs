@@ -197,23 +197,23 @@ public class BackGroundManager : MonoBehaviour {
     {
         frontTexs[sceneId - 1].GetComponent<Animator>().SetTrigger("change");
         // Restarts the idle timer so a random animation doesn't follow a click straight away.
-        t = 0;
+        idleTime = 0;
     }
-    float t, rt;
+    float idleTime, randomInterval;
     void PlayRandomUpdate()
     {
-        // rt of 0 means a new interval of 8 to 10 seconds is picked.
-        if (rt <= 0)
+        // randomInterval of 0 means a new interval of 8 to 10 seconds is picked.
+        if (randomInterval <= 0)
         {
-            rt = Random.Range(8f, 10f);
+            randomInterval = Random.Range(8f, 10f);
         }
 
-        t += Time.deltaTime;
+        idleTime += Time.deltaTime;
 
-        if (t >= rt)
+        if (idleTime >= randomInterval)
         {
-            t = 0;
-            rt = 0;
+            idleTime = 0;
+            randomInterval = 0;
             FrontPlayRandom();
         }
     }

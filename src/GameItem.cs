@@ -18,8 +18,8 @@ public class GameItem : MonoBehaviour
     public UISprite sprite;
 
     /// <summary>
-    /// spriteIndex = value1 * 2 + value2: scenes 1 and 2 give 2 (white) or 1 (black), other scenes
-    /// 4 or 3; only the text before the first '-' in each child sprite name is kept.
+    /// spriteIndex = sceneGroup * 2 + colorOffset: scenes 1 and 2 give 2 (white) or 1 (black),
+    /// other scenes 4 or 3; only the text before the first '-' in each child sprite name is kept.
     /// </summary>
     public GameObject spriteXie;
 
@@ -97,7 +97,7 @@ public class GameItem : MonoBehaviour
         }
     }
     
-    public const float t1 = 0.04f;
+    public const float squashTime = 0.04f;
 
     public void InitColor()
     {
@@ -150,57 +150,57 @@ public class GameItem : MonoBehaviour
         // sprite and nudge spriteXie by 20 along the hit axis.
         if (dir.x * dir.y > 0)
         {
-            TweenSX.Add(spriteXie.gameObject, t1, 0.6f);
-            TweenSY.Add(spriteXie.gameObject, t1, 1.2f);
+            TweenSX.Add(spriteXie.gameObject, squashTime, 0.6f);
+            TweenSY.Add(spriteXie.gameObject, squashTime, 1.2f);
             if (!first)
             {
-                TweenX.Add(spriteXie.gameObject, t1, 14 * dir.x);
+                TweenX.Add(spriteXie.gameObject, squashTime, 14 * dir.x);
             }
 
             if (!first)
             {
-                TweenY.Add(spriteXie.gameObject, t1, 14 * dir.y);
+                TweenY.Add(spriteXie.gameObject, squashTime, 14 * dir.y);
             }
         }
         else if (dir.x * dir.y < 0)
         {
-            TweenSY.Add(spriteXie.gameObject, t1, 0.6f);
-            TweenSX.Add(spriteXie.gameObject, t1, 1.2f);
+            TweenSY.Add(spriteXie.gameObject, squashTime, 0.6f);
+            TweenSX.Add(spriteXie.gameObject, squashTime, 1.2f);
             if (!first)
             {
-                TweenX.Add(spriteXie.gameObject, t1, 14 * dir.x);
+                TweenX.Add(spriteXie.gameObject, squashTime, 14 * dir.x);
             }
 
             if (!first)
             {
-                TweenY.Add(spriteXie.gameObject, t1, 14 * dir.y);
+                TweenY.Add(spriteXie.gameObject, squashTime, 14 * dir.y);
             }
         }
         else
         {
             if (dir.x != 0)
             {
-                TweenSX.Add(sprite.gameObject, t1, 0.6f);
-                TweenSY.Add(sprite.gameObject, t1, 1.2f);
+                TweenSX.Add(sprite.gameObject, squashTime, 0.6f);
+                TweenSY.Add(sprite.gameObject, squashTime, 1.2f);
             } else if (dir.y != 0)
             {
-                TweenSY.Add(sprite.gameObject, t1, 0.6f);
-                TweenSX.Add(sprite.gameObject, t1, 1.2f);
+                TweenSY.Add(sprite.gameObject, squashTime, 0.6f);
+                TweenSX.Add(sprite.gameObject, squashTime, 1.2f);
             }
             if (!first)
             {
-                TweenX.Add(spriteXie.gameObject, t1, 20 * dir.x);
+                TweenX.Add(spriteXie.gameObject, squashTime, 20 * dir.x);
             }
 
             if (!first)
             {
-                TweenY.Add(spriteXie.gameObject, t1, 20 * dir.y);
+                TweenY.Add(spriteXie.gameObject, squashTime, 20 * dir.y);
             }
         }
 
-        // The colour swap is shown only after the first squash of t1 seconds, so the new icon
+        // The colour swap is shown only after the first squash of squashTime seconds, so the new icon
         // appears at peak deformation; later tweens restore scale 1 and position 0.
-        TweenNull.Add(sprite.gameObject, t1).Then(() =>
+        TweenNull.Add(sprite.gameObject, squashTime).Then(() =>
         {
             this.InitColor();
             TweenSX.Add(sprite.gameObject, 0.08f, 1f);
@@ -223,29 +223,29 @@ public class GameItem : MonoBehaviour
             {
                 if (dir.x * dir.y > 0)
                 {
-                    TweenSX.Add(spriteXie.gameObject, t1, 1.2f);
-                    TweenSY.Add(spriteXie.gameObject, t1, 0.9f);
+                    TweenSX.Add(spriteXie.gameObject, squashTime, 1.2f);
+                    TweenSY.Add(spriteXie.gameObject, squashTime, 0.9f);
                 }
                 else if (dir.x * dir.y < 0)
                 {
 
-                    TweenSY.Add(spriteXie.gameObject, t1, 1.2f);
-                    TweenSX.Add(spriteXie.gameObject, t1, 0.9f);
+                    TweenSY.Add(spriteXie.gameObject, squashTime, 1.2f);
+                    TweenSX.Add(spriteXie.gameObject, squashTime, 0.9f);
                 }
                 else
                 {
                     if (dir.x != 0)
                     {
-                        TweenSX.Add(sprite.gameObject, t1, 1.2f);
-                        TweenSY.Add(sprite.gameObject, t1, 0.9f);
+                        TweenSX.Add(sprite.gameObject, squashTime, 1.2f);
+                        TweenSY.Add(sprite.gameObject, squashTime, 0.9f);
                     } else if (dir.y != 0)
                     {
-                        TweenSY.Add(sprite.gameObject, t1, 1.2f);
-                        TweenSX.Add(sprite.gameObject, t1, 0.9f);
+                        TweenSY.Add(sprite.gameObject, squashTime, 1.2f);
+                        TweenSX.Add(sprite.gameObject, squashTime, 0.9f);
                     }
                 }
 
-                TweenNull.Add(sprite.gameObject, t1).Then(() => { 
+                TweenNull.Add(sprite.gameObject, squashTime).Then(() => { 
                     TweenSX.Add(sprite.gameObject, 0.08f, 1f);
                     TweenSY.Add(sprite.gameObject, 0.08f, 1f);
                     TweenSX.Add(spriteXie.gameObject, 0.08f, 1f);
@@ -257,30 +257,30 @@ public class GameItem : MonoBehaviour
 
     public void SetSprites()
     {
-        int value1 = 0;
-        int value2 = 0;
+        int sceneGroup = 0;
+        int colorOffset = 0;
         int spriteIndex = 0;
 
         if (mColor == reverseColor1)
         {
-            value2 = 0; // 白色图标
+            colorOffset = 0; // 白色图标
         }
         else
         {
 
-            value2 = -1; // 黑色图标
+            colorOffset = -1; // 黑色图标
         }
 
         if (LevelSelectWindow.lastSceneId == 1 || LevelSelectWindow.lastSceneId == 2)
         {
-            value1 = 1;
+            sceneGroup = 1;
         }
         else
         {
-            value1 = 2;
+            sceneGroup = 2;
         }
 
-        spriteIndex = value1 * 2 + value2;
+        spriteIndex = sceneGroup * 2 + colorOffset;
 
         // spTip is skipped so its sprite name is not rewritten with the colour and scene index.
         foreach (var spriteItem in GetComponentsInChildren<UISprite>())

@@ -100,8 +100,8 @@ public class GameMainWindow : UIWindow
 
         scrollView.SetGridLimit(level.itemCol);
 
-        List<int> linf = new List<int>(levelitems.Keys);
-        UIScrollViewTool.Init(scrollView, linf, (int index, GameObject itemHandle) =>
+        List<int> itemIds = new List<int>(levelitems.Keys);
+        UIScrollViewTool.Init(scrollView, itemIds, (int index, GameObject itemHandle) =>
         {
             GameItem item = itemHandle.GetComponent<GameItem>();
             item.init(levelitems[index]);

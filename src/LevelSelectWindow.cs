@@ -132,22 +132,22 @@ public class LevelSelectWindow : UIWindow
         // last holding 6.
         int pages = (int)Mathf.Ceil((float)(levelEnd - levelStart + 1) / levelsPerPage);
 
-        List<int> linf = new List<int>();
+        List<int> pageIds = new List<int>();
         for (int i = 0; i < pages; i++)
         {
-            linf.Add(i);
+            pageIds.Add(i);
         }
 
         int levelCurrent = GamePlay.Instance.GetCurrentLevelId();
         List<GameObject> pageGos = new List<GameObject>();
-        int cuPageId = 0;
+        int currentPageId = 0;
         // Init invokes this per page; pageGos is filled in page order so pageGos[id] matches the
         // page index used below.
-        scrollview.Init(linf, (int id, GameObject itemHandle) =>
+        scrollview.Init(pageIds, (int id, GameObject itemHandle) =>
         {
             pageGos.Add(itemHandle);
 
-            GameObject itemst = ControllerTable.GetObject(itemHandle, "item");
+            GameObject itemTemplate = ControllerTable.GetObject(itemHandle, "item");
 
             for (int p = 0; p < levelsPerPage; p++)
             {
@@ -158,9 +158,9 @@ public class LevelSelectWindow : UIWindow
                     break;
                 }
 
-                Transform posPos= ControllerTable.GetObject(itemHandle, "pos" + (p + 1).ToString()).transform;
+                Transform pos = ControllerTable.GetObject(itemHandle, "pos" + (p + 1).ToString()).transform;
 
-                GameObject item = GameObject.Instantiate<GameObject>(itemst, posPos);
+                GameObject item = GameObject.Instantiate<GameObject>(itemTemplate, pos);
                 item.SetActive(true);
                 uiTools.setLocalPositionXY(item, 0, 0);
                 UILabel labelLevel = ControllerTable.GetObject(item, "labelLevel").GetComponent<UILabel>();
@@ -236,7 +236,7 @@ public class LevelSelectWindow : UIWindow
                 });
                 if (levelNum == levelCurrent)
                 {
-                    cuPageId = id;
+                    currentPageId = id;
                 }
               
             }
@@ -244,15 +244,15 @@ public class LevelSelectWindow : UIWindow
          });
         
         // Page 0 is the default position, so no scroll is needed there.
-        if (cuPageId != 0) {
-            float ucs = scrollview.getCenterOnChild().springStrength;
+        if (currentPageId != 0) {
+            float springStrength = scrollview.getCenterOnChild().springStrength;
             // Spring is raised to 20 for a fast jump to the current page and restored when
             // centering finishes.
             scrollview.getCenterOnChild().springStrength = 20f ;
             scrollview.getCenterOnChild().Recenter();
-            scrollview.getCenterOnChild().CenterOn(pageGos[cuPageId].transform);
+            scrollview.getCenterOnChild().CenterOn(pageGos[currentPageId].transform);
             scrollview.getCenterOnChild().onFinished += () => {
-                scrollview.getCenterOnChild().springStrength = ucs;
+                scrollview.getCenterOnChild().springStrength = springStrength;
             };
         }
 
@@ -311,12 +311,12 @@ public class LevelSelectWindow : UIWindow
         // Grid columns follow the level's own width so the preview keeps its layout.
         scrollView.SetGridLimit(level.itemCol);
 
-        List<int> linf = new List<int>();
+        List<int> itemIds = new List<int>();
         foreach (var key in levelitems.Keys)
         {
-            linf.Add(key);
+            itemIds.Add(key);
         }
-        UIScrollViewTool.Init(scrollView, linf, (int index, GameObject itemHandle) =>
+        UIScrollViewTool.Init(scrollView, itemIds, (int index, GameObject itemHandle) =>
         {
             GameItem item = itemHandle.GetComponent<GameItem>();
             item.init(levelitems[index]);

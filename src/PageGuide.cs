@@ -28,13 +28,13 @@ public class PageGuide : MonoBehaviour
         float cw = (items.Count - 1) * w;
         float innerX = cw / 2;
         int i = 0;
-        foreach (var iter in items)
+        foreach (var item in items)
         {
             GameObject go = GameObject.Instantiate(guidePointPrefab.gameObject, spPa);
             PageGuidePoint pagePoint = go.GetComponent<PageGuidePoint>();
             pagePoint.transform.localPosition = new Vector3(w * i - innerX, 0);
             // Duplicate items throw here, since each item maps to exactly one dot.
-            guidePoints.Add(iter, pagePoint);
+            guidePoints.Add(item, pagePoint);
             pagePoint.gameObject.SetActive(true);
             pagePoint.SetFocus(false, false);
             i++;

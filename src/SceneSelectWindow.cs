@@ -194,10 +194,10 @@ public class SceneSelectWindow : UIWindow {
 		if(itemId <= 0){
 			return;
 		}
-		GameObject read = scenes[itemId-1];
-		GameObject spSelect = ControllerTable.GetObject(read, "spSelect");
-		GameObject labelAll = ControllerTable.GetObject(read, "labelAll");
-		GameObject labelCur = ControllerTable.GetObject(read, "labelCur");
+		GameObject scene = scenes[itemId-1];
+		GameObject spSelect = ControllerTable.GetObject(scene, "spSelect");
+		GameObject labelAll = ControllerTable.GetObject(scene, "labelAll");
+		GameObject labelCur = ControllerTable.GetObject(scene, "labelCur");
 		
 		TweenA.Add(spSelect, 0.2f, 0).OnComplete += delegate(Uween target) {
 			spSelect.SetActive(false);
@@ -214,10 +214,10 @@ public class SceneSelectWindow : UIWindow {
 		if(itemId <= 0){
 			return;
 		}
-		GameObject read = scenes[itemId-1];
-		GameObject spSelect = ControllerTable.GetObject(read, "spSelect");
-		GameObject labelAll = ControllerTable.GetObject(read, "labelAll");
-		GameObject labelCur = ControllerTable.GetObject(read, "labelCur");
+		GameObject scene = scenes[itemId-1];
+		GameObject spSelect = ControllerTable.GetObject(scene, "spSelect");
+		GameObject labelAll = ControllerTable.GetObject(scene, "labelAll");
+		GameObject labelCur = ControllerTable.GetObject(scene, "labelCur");
 		
 		spSelect.SetActive(true);
 

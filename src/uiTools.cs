@@ -205,13 +205,13 @@ public class uiTools
         //2D部分
         if (ob.GetComponent<Collider2D>() == null)
         {
-            BoxCollider2D boxColier = ob.GetComponent<BoxCollider2D>();
-            UIWidget UI = ob.GetComponent<UIWidget>();
-            if (boxColier == null && UI != null)
+            BoxCollider2D boxCollider = ob.GetComponent<BoxCollider2D>();
+            UIWidget widget = ob.GetComponent<UIWidget>();
+            if (boxCollider == null && widget != null)
             {
-                boxColier = ob.AddComponent<BoxCollider2D>();
-                UI.autoResizeBoxCollider = true;
-                UI.ResizeCollider();
+                boxCollider = ob.AddComponent<BoxCollider2D>();
+                widget.autoResizeBoxCollider = true;
+                widget.ResizeCollider();
             }
         }
   
